@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+
+namespace ClusteringGrid.Service.Tools
+{
+    internal class ReadWrite
+    {
+        /// <summary>
+        /// Splitting on both '\n' and '\r' turns "\r\n" into an empty entry, so resources with CRLF
+        /// line endings yield blank keys and misaligned probabilities.
+        /// </summary>
+        public SortedDictionary<string, double> TokenizeNgram(string Resource)
+        {
+            SortedDictionary<string, double> ngram = new SortedDictionary<string, double>();
+            char[] splits = { ' ', '\n', '\r' };
+            var precont = Resource.Split('\n', '\r');
+            var preb = precont[0].Split(splits);
+            int i = 0;
+            for (int babo = 1; babo < precont.Length; babo++)
+            {
+                ngram.Add(precont[babo], double.Parse(preb[i++]));
+            }
+            return ngram;
+        }
+
+        public List<List<string>> TokenizeLang(string Resource)
+        {
+            List<List<string>> tab = new List<List<string>>();
+            StringReader sr = new StringReader(Resource);
+
+            string line;
+            while ((line = sr.ReadLine()) != null)
+            {
+                tab.Add(line.Split(' ').ToList());
+            }
+            return tab;
+        }
+
+        /// <summary>
+        /// Each line has the form "value|key1|key2...", and every key maps to the leading value. A
+        /// duplicate key is printed and then throws on Add.
+        /// </summary>
+        public SortedDictionary<string, string> TokenizeA(string Resource)
+        {
+            SortedDictionary<string, string> tab = new SortedDictionary<string, string>();
+            StringReader sr = new StringReader(Resource);
+
+            string line;
+            while ((line = sr.ReadLine()) != null)
+            {
+                var lines = line.Split('|');
+                for (int i = 1; i < lines.Length; i++)
+                {
+                    if (tab.ContainsKey(lines[i])) System.Console.Write(lines[i]);
+                    tab.Add(lines[i], lines[0]);
+                }
+            }
+            return tab;
+        }
+
+        /// <summary>
+        /// Each line maps its first field to the remaining fields; a line without '|' maps to an
+        /// empty array.
+        /// </summary>
+        public SortedDictionary<string, string[]> TokenizeVocab(string Resource)
+        {
+            StringReader sr = new StringReader(Resource);
+            string line;
+            var tab = new SortedDictionary<string, string[]>();
+            string[] lines = new string[0];
+            while ((line = sr.ReadLine()) != null)
+            {
+                lines = line.Split('|');
+                tab.Add(lines[0], lines.ToList().GetRange(1, lines.Length - 1).ToArray());
+            }
+            return tab;
+        }
+
+        internal List<string> TokenizeConcept(string Resource)
+        {
+            StringReader sr = new StringReader(Resource);
+            return sr.ReadLine().Split(' ').ToList();
+        }
+
+        /// <summary>
+        /// The row count comes from the number of '\n' characters plus one, so a trailing newline
+        /// leaves an extra all-zero row. Every row is assumed to have as many columns as the first.
+        /// </summary>
+        internal double[,] TokenizeMatrix(string Resource)
+        {
+            int hh, hhhh = -1;
+            StringReader sr = new StringReader(Resource);
+            string line = sr.ReadLine();
+            int cln = line.Split(' ').Length;
+            double[,] Matrix = new double[Resource.Count(c => c == '\n') + 1, cln];
+
+            hhhh++;
+            hh = 0;
+            foreach (string squ in line.Split(' '))
+            {
+                Matrix[hhhh, hh++] = double.Parse(squ);
+            }
+            while ((line = sr.ReadLine()) != null)
+            {
+                hhhh++;
+                hh = 0;
+                foreach (string squ in line.Split(' '))
+                {
+                    Matrix[hhhh, hh++] = double.Parse(squ);
+                }
+            }
+            return Matrix;
+        }
+
+        internal List<int> TokenizeJoin(string Resource)
+        {
+            StringReader sr = new StringReader(Resource);
+            return sr.ReadLine().Split(' ').Select(c => int.Parse(c)).ToList();
+        }
+
+        public List<List<string>> Read(string Resource)
+        {
+            List<List<string>> tab = new List<List<string>>();
+            StreamReader sr = new StreamReader(Resource);
+
+            string line;
+            while ((line = sr.ReadLine()) != null)
+            {
+                tab.Add(line.Split(' ').ToList());
+            }
+            return tab;
+        }
+
+        /// <summary>
+        /// FileInfo resolves a relative name against the current working directory, so the file's
+        /// location depends on where the process was started.
+        /// </summary>
+        public void LoadSave(string FileName, string Text)
+        {
+            var txt = File.ReadAllText(new FileInfo(FileName).FullName);
+            File.WriteAllText(new FileInfo(FileName).FullName, txt + "\n" + Text);
+        }
+
+        internal void Save(string FileName, string Concepts)
+        {
+            File.WriteAllText(new FileInfo(FileName).FullName, Concepts);
+        }
+    }
+}
