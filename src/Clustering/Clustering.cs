@@ -83,7 +83,7 @@ namespace ClusteringGrid.Service.Clustering
         {
             // calcolo della similarity > similarity per ogni utterance
             var Similar = this.Indexer.Similarity(Query);
-            Console.WriteLine("Results len: "+ Similar.Count + "\n Similarity:\n" + string.Join("\n", Similar.Select(r => this.TrainingText[r.Key]).ToList()));
+            Console.WriteLine("Results len: "+ Similar.Count + "\n Similarity:\n" + string.Join("\n", Similar.Select(r => string.Join(" ", this.TrainingText[r.Key])).ToList()));
 
             var Resultant = new int[this.Types.Count];
             int i = 0;

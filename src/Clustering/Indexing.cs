@@ -277,6 +277,7 @@ namespace ClusteringGrid.Service.Clustering
         public Indexing(ILanguage Lang)
         {
             this.Lang = Lang;
+            this.WordLemmatizer = new LemmaSharp.Classes.Lemmatizer();
         }
     }
 }

@@ -1,5 +1,6 @@
 using ClusteringGrid.Properties;
 using ClusteringGrid.Service;
+using ClusteringGrid.Service.Clustering;
 using ClusteringGrid.Service.DialogueManagement;
 using ClusteringGrid.Service.Tools;
 using System;
@@ -20,6 +21,7 @@ namespace ClusteringGrid.Applications
         private ILanguage Lang;
         private int LanguageID;
         private Analysis Analyzer;
+        private Clustering Cluster;
         internal GridManager Manager;
         // When the game started or the last cluster was made: the time bonus counts from here.
         private DateTime LastCluster;
@@ -40,6 +42,8 @@ namespace ClusteringGrid.Applications
             this.LanguageID = 1;
             this.Lang = new Language(new ReadWrite());
             this.Analyzer = new Analysis(this, this.Lang);
+            this.Cluster = new Clustering(this.Lang);
+            this.Cluster.ClusteringTest();
             this.Back();
         }
 
@@ -75,7 +79,8 @@ namespace ClusteringGrid.Applications
         }
 
         /// <summary>
-        /// Enter sends the typed utterance to the dialogue log and the dialogue manager.
+        /// Enter sends the typed utterance to the dialogue log, the utterance clustering and the
+        /// dialogue manager.
         /// </summary>
         internal void TextZoneKeyDown(object Sender, KeyEventArgs E)
         {
@@ -88,6 +93,7 @@ namespace ClusteringGrid.Applications
             this.TextZone.Clear();
             this.Reply("");
             this.Lang.SaveDialogue(Utterance);
+            this.Cluster.ClassOf(Utterance);
             this.Analyzer.Analyze(Utterance);
         }
 
@@ -95,6 +101,7 @@ namespace ClusteringGrid.Applications
         {
             this.LanguageID = 1 - this.LanguageID;
             this.Lang.ID = this.LanguageID;
+            this.Cluster.ClusteringTest();
         }
 
         /// <summary>

@@ -24,6 +24,7 @@ namespace ClusteringGrid.Service.DialogueManagement
         {
             this.Lang = Lang;
             this.LMGame = new LM(this.Lang);
+            this.LMGame.Training();
             this.DecisionProcess = new Decision(this.Lang, GridCluster);
             // Words that open a new command group in Semantic; a keyword whose annotation is not
             // listed here joins the group before it.

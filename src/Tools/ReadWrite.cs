@@ -33,7 +33,7 @@ namespace ClusteringGrid.Service.Tools
             string line;
             while ((line = sr.ReadLine()) != null)
             {
-                tab.Add(line.Split(' ').ToList());
+                tab.Add(line.Length == 0 ? new List<string>() : line.Split(' ').ToList());
             }
             return tab;
         }
