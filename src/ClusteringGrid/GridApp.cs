@@ -33,7 +33,7 @@ namespace ClusteringGrid.Applications
         internal TextBox TextZone;
         internal Label ReplyLine;
         internal Label ScoreLine;
-        internal PictureBox NextImage;
+        private PictureBox NextImage;
         internal Button OptionButton;
 
         public GridApp()
@@ -97,7 +97,7 @@ namespace ClusteringGrid.Applications
             this.Analyzer.Analyze(Utterance);
         }
 
-        internal void OptionClick(object Sender, EventArgs E)
+        private void OptionClick(object Sender, EventArgs E)
         {
             this.LanguageID = 1 - this.LanguageID;
             this.Lang.ID = this.LanguageID;
@@ -108,7 +108,7 @@ namespace ClusteringGrid.Applications
         /// The first click picks a token, the second moves it there; a cluster adds the time bonus
         /// and scatters the refilled frame over the grid.
         /// </summary>
-        internal void CellClick(object Sender, EventArgs E)
+        private void CellClick(object Sender, EventArgs E)
         {
             var Cell = (int[])((Button)Sender).Tag;
             if (this.Selected == null)
