@@ -59,8 +59,8 @@ namespace ClusteringGrid.Service.DialogueManagement
         /// </summary>
         public void Semantic(List<string>[] Concepts, Double Weight)
         {
-            // Assumes the parse holds at least one concept.
-            int i = 0; string item = Concepts[0][i]; // Bag of word
+            // A parse with no concept gives a single "ambiguos" group.
+            int i = 0; string item = Concepts[0].FirstOrDefault(); // Bag of word
             List<Dictionary<string, string>> ConceptsOrdered = new List<Dictionary<string, string>>();
             
             // elementi della bag of word che iniziano una lista di concetti (seguiti poi dai quelli semantici)

@@ -166,8 +166,8 @@ namespace ClusteringGrid.Service.DialogueManagement
         }
         private void QuestCmd(List<Dictionary<string, string>> ConceptsSemantic, double Weight, int k)
         {
-            // Reads the following group, so questCmd as the last group throws an index error.
-            if (ConceptsSemantic[k + 1].ContainsKey("ambiguos") || ConceptsSemantic[k + 1].ContainsKey("unknow"))
+            // A question with nothing after it is as unclear as one followed by unknown words.
+            if (k + 1 == ConceptsSemantic.Count || ConceptsSemantic[k + 1].ContainsKey("ambiguos") || ConceptsSemantic[k + 1].ContainsKey("unknow"))
                 this.Link.Ambiguos();
             else
                 this.Link.QuestCmd();

@@ -165,6 +165,27 @@ namespace ClusteringGrid.Tests
             }
         }
 
+        [Fact]
+        public void AQuestionAloneAndAnUtteranceWithNoConceptGetTheAmbiguousReply()
+        {
+            var Window = new GridApp();
+            Window.Show();
+            try
+            {
+                foreach (var Utterance in new[] { "peux-tu", "a" })
+                {
+                    Window.ReplyLine.Text = "";
+                    Type(Window, Utterance);
+                    Assert.Contains(Window.ReplyLine.Text, new Language(new ReadWrite()).Ambiguos);
+                }
+                Assert.False(Window.IsDisposed);
+            }
+            finally
+            {
+                Window.Dispose();
+            }
+        }
+
         private static void Type(GridApp Window, string Utterance)
         {
             Window.TextZone.Text = Utterance;
