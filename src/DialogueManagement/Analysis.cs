@@ -70,8 +70,8 @@ namespace ClusteringGrid.Service.DialogueManagement
             else
                 pristine = new Dictionary<string, string> { { "ambiguos", "" } };
 
-            // Each word is added as a dictionary key, so a concept type that repeats inside one
-            // group throws on Add.
+            // Each word is a dictionary key: a concept type that repeats inside one group keeps
+            // its last word.
             Console.WriteLine("aim key:" + string.Join("; ", pristine.Keys) + "\n aim val: " + string.Join("; ", pristine.Values));
             // ordinamento dei concetti estrapolati dalle parole dell'utterance (semantico)
             while (i < Concepts[1].Count) // nell'indice 1 di questa lista ho la bag of word dell'utterance
@@ -85,7 +85,7 @@ namespace ClusteringGrid.Service.DialogueManagement
                     pristine = new Dictionary<string, string> { { Concepts[0][i], Concepts[1][i++] } };
                 }
                 else // se la parola non è un comando o azione allora la aggiungo ai concetti rilevati
-                    pristine.Add(Concepts[0][i], Concepts[1][i++]);
+                    pristine[Concepts[0][i]] = Concepts[1][i++];
             }
             // The last open group is added here because the loop only stores a group when the next
             // command appears.
@@ -115,17 +115,15 @@ namespace ClusteringGrid.Service.DialogueManagement
             }
             else if (Annotation.Count == 0)
             {
-                this.Weights.Add(Weight / Concepts[1].Count);
-                this.ConceptsSyntax.Add(Concepts);
-                // The concept lists were already stored above, so this unknown tail also shows up
-                // in the saved parse.
                 Concepts[0].Add("unknow");
                 Concepts[1].Add(Utterance.Substring(Start));
+                this.Weights.Add(Weight / Concepts[1].Count);
+                this.ConceptsSyntax.Add(Concepts);
             }
             else // algoritmo ricorsivo
             {
                 // salvataggio del nuovo prefisso in-base con le parole dell'annotazione o termini-chiave conosciuti
-                List<string> Prefixed = Annotation.Where(k => Utterance.Contains(k)).ToList();                
+                List<string> Prefixed = Annotation.Where(k => Utterance.IndexOf(k, Start) > -1).ToList();                
 
                 // se non trovo nessun prefisso
                 if (Prefixed.Count == 0)

@@ -158,6 +158,11 @@ namespace ClusteringGrid.Tests
                 Type(Window, "encore");
                 Assert.StartsWith("restart", Window.ReplyLine.Text);
                 Assert.Contains(Window.ReplyLine.Text.Substring("restart".Length), new Language(new ReadWrite()).ErrorMenu);
+
+                // "jouer" stands only inside "rejouer", whose keyword "rejoue" is read first.
+                Window.ReplyLine.Text = "";
+                Type(Window, "rejouer la partie");
+                Assert.StartsWith("restart", Window.ReplyLine.Text);
             }
             finally
             {
@@ -172,7 +177,7 @@ namespace ClusteringGrid.Tests
             Window.Show();
             try
             {
-                foreach (var Utterance in new[] { "peux-tu", "a" })
+                foreach (var Utterance in new[] { "peux-tu", "a", "euh peux-tu euh" })
                 {
                     Window.ReplyLine.Text = "";
                     Type(Window, Utterance);
