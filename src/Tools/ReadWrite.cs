@@ -8,14 +8,13 @@ namespace ClusteringGrid.Service.Tools
     internal class ReadWrite
     {
         /// <summary>
-        /// Splitting on both '\n' and '\r' turns "\r\n" into an empty entry, so resources with CRLF
-        /// line endings yield blank keys and misaligned probabilities.
+        /// Lines may end in '\n', '\r' or "\r\n".
         /// </summary>
         public SortedDictionary<string, double> TokenizeNgram(string Resource)
         {
             SortedDictionary<string, double> ngram = new SortedDictionary<string, double>();
             char[] splits = { ' ', '\n', '\r' };
-            var precont = Resource.Split('\n', '\r');
+            var precont = Resource.Replace("\r\n", "\n").Split('\n', '\r');
             var preb = precont[0].Split(splits);
             int i = 0;
             for (int babo = 1; babo < precont.Length; babo++)
@@ -130,6 +129,7 @@ namespace ClusteringGrid.Service.Tools
             {
                 tab.Add(line.Split(' ').ToList());
             }
+            sr.Close();
             return tab;
         }
 

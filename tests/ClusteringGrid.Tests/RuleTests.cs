@@ -205,6 +205,7 @@ namespace ClusteringGrid.Tests
             var NGram = RW.TokenizeNgram("0.5 0.25\na b\nc");
             Assert.Equal(new[] { "a b", "c" }, NGram.Keys);
             Assert.Equal(new[] { 0.5, 0.25 }, NGram.Values);
+            Assert.Equal(NGram, RW.TokenizeNgram("0.5 0.25\r\na b\r\nc"));
 
             var Annotations = RW.TokenizeA("start|start|play\nabout|rules");
             Assert.Equal("start", Annotations["play"]);
