@@ -43,9 +43,7 @@ namespace ClusteringGrid.Service.Tools
         }
 
         /// <summary>
-        /// The history is found by substring match against the first key that the sequence
-        /// contains, not by the sequence's own prefix, so a shorter or overlapping key can be
-        /// picked instead.
+        /// The history of a sequence is its first N-1 words.
         /// </summary>
         SortedDictionary<string, double> Probabilities(Dictionary<string, double>[] CountOfSequences)
         {
@@ -55,8 +53,7 @@ namespace ClusteringGrid.Service.Tools
             var Probabilities = new SortedDictionary<string, double>();
             foreach (string Sequence in CountOfSequences[0].Keys)
             {
-                // First throws if no history key occurs in the sequence.
-                History = CountOfSequences[1].First(e => Sequence.Contains(e.Key)).Key;
+                History = Sequence.Substring(0, Sequence.LastIndexOf(' '));
                 Probabilities.Add(Sequence, CountOfSequences[0][Sequence] / CountOfSequences[1][History]);
             }
             Console.WriteLine("\n Probabilities:\n" + string.Join("\n", Probabilities.Keys) + "\n" + string.Join("\n", Probabilities.Values));
@@ -73,9 +70,7 @@ namespace ClusteringGrid.Service.Tools
         {
             var TheWords = new SortedDictionary<string, double>();
             var Probabilities = new SortedDictionary<string, double>();
-            // The total assumes every sentence has as many words as the first one; if sentence
-            // lengths differ, the probabilities are not normalized to 1.
-            var CountOfTheWords = (double)(WordsGroup.Length * WordsGroup[0].Count);
+            var CountOfTheWords = (double)WordsGroup.Sum(Words => Words.Count);
             foreach (List<string> Words in WordsGroup)
                 foreach (string word in Words)
                 {

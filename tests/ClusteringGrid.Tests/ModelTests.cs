@@ -32,7 +32,10 @@ namespace ClusteringGrid.Tests
             var Trigram = new LM().NGram(File.ReadAllText("TrigramEN.txt"));
             Assert.Equal(Lang.Trigram.Keys, Trigram.Keys);
             Assert.Equal(Lang.Trigram.Values, Trigram.Values);
-            Assert.Equal(1.0 / 3, Trigram["<s> the game"], 12);
+            // A sequence's history is its own first words, and the unigrams of sentences of
+            // other lengths sum to 1.
+            Assert.Equal(1.0, Trigram["<s> the game"], 12);
+            Assert.Equal(1.0, Lang.Unigram.Values.Sum(), 12);
         }
 
         [Fact]
