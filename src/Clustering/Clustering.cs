@@ -22,7 +22,7 @@ namespace ClusteringGrid.Service.Clustering
 
         public Clustering()
         {
-            // Lang is still null here, so the indexer gets a null language.
+            this.Lang = new Language(new ReadWrite());
             this.Indexer = new Indexing(this.Lang);
         }
 

@@ -155,7 +155,8 @@ namespace ClusteringGrid.Service.Clustering
 
             // = q^.d / |q^| * |d|
             // Note that |q^| is constant therefore Sim(d1, q^) <= Sim(d2, q^) if |d1| <= |d2| , d1 & d2 Docs, q Query (^ : reductio)
-            var Similarities = DotProduct / (NormVT * QPrimeNorm);
+            // A query with no concept of the vocabulary is similar to no element.
+            var Similarities = QPrimeNorm == 0 ? DotProduct : DotProduct / (NormVT * QPrimeNorm);
 
             var SortedSimilarity = Enumerable.Range(0, Similarities.Count).ToDictionary(e => e, e => Similarities[e])
                                                                            .OrderByDescending(r => r.Value)
@@ -228,12 +229,12 @@ namespace ClusteringGrid.Service.Clustering
 
             var WT = TransposeMatrix(Weighting.Values.ToArray());
             // Length of the query
-            var QW = QueryWeighting.Values.Select(w => w * w).Sum();
+            var QW = Math.Sqrt(QueryWeighting.Values.Select(w => w * w).Sum());
 
             for (int w = 0; w < W.Length; w++)
             {
                 // Similarity between the query and the document by calculating the angle between the two vectors
-                Docs.Add(w, W[w].Sum() / (WT[w].Select(p => p * p).Sum() * QW));
+                Docs.Add(w, W[w].Sum() / (Math.Sqrt(WT[w].Select(p => p * p).Sum()) * QW));
             }
 
             // If two docs have the same number of matches docs with higher term frequencies will naturally have higher cosine similarity values
@@ -267,12 +268,15 @@ namespace ClusteringGrid.Service.Clustering
         public Indexing()
         {
             this.WordLemmatizer = new LemmaSharp.Classes.Lemmatizer();
+            this.Lang = new Language(new ReadWrite());
 
             this.Concepts = Lang.Concepts;
 
-            var UT = DenseMatrix.OfArray(Lang.UMatrix);
-            var WM = DenseMatrix.OfArray(Lang.WMatrix);
-            var VM = DenseMatrix.OfArray(Lang.VTMatrix);
+            // SVDForLSI saves each matrix column by column, so U and VT are read back transposed.
+            this.U = DenseMatrix.OfArray(Lang.UMatrix).Transpose();
+            this.W = DenseMatrix.OfArray(Lang.WMatrix);
+            this.VT = DenseMatrix.OfArray(Lang.VTMatrix).Transpose();
+            this.NormVT = this.VT.ColumnNorms(2);
         }
         public Indexing(ILanguage Lang)
         {

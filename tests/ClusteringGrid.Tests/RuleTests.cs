@@ -23,6 +23,9 @@ namespace ClusteringGrid.Tests
             var Weighting = Indexer.Index(new List<string> { "the cat sat on the mat", "the dog ran", "a cat" });
 
             Assert.Equal(1, Indexer.Similarity("the dog ran", Weighting).First().Key);
+            // Cosines: the document that holds the query's word twice comes first.
+            Weighting = Indexer.Index(new List<string> { "the dog ran home", "the dog ran and ran home", "a cat" });
+            Assert.Equal(1, Indexer.Similarity("ran", Weighting).First().Key);
         }
 
         [Fact]
@@ -43,6 +46,9 @@ namespace ClusteringGrid.Tests
 
             Assert.Equal(0.5493, Matrix[1, 0]);
             Assert.Equal(new double[] { 0, 0, 0 }, Enumerable.Range(0, 3).Select(c => Matrix[2, c]));
+            // A query of unknown words is similar to no element.
+            Indexer.LSA(Elements);
+            Assert.All(Indexer.Similarity("zebra").Values, Value => Assert.Equal(0, Value));
         }
 
         [Fact]
