@@ -273,9 +273,9 @@ namespace ClusteringGrid.Service.Clustering
             this.Concepts = Lang.Concepts;
 
             // SVDForLSI saves each matrix column by column, so U and VT are read back transposed.
-            this.U = DenseMatrix.OfArray(Lang.UMatrix).Transpose();
-            this.W = DenseMatrix.OfArray(Lang.WMatrix);
-            this.VT = DenseMatrix.OfArray(Lang.VTMatrix).Transpose();
+            this.U = DenseMatrix.OfArray(this.Lang.UMatrix).Transpose();
+            this.W = DenseMatrix.OfArray(this.Lang.WMatrix);
+            this.VT = DenseMatrix.OfArray(this.Lang.VTMatrix).Transpose();
             this.NormVT = this.VT.ColumnNorms(2);
         }
         public Indexing(ILanguage Lang)
