@@ -14,12 +14,12 @@ namespace ClusteringGrid.Service.Tools
         {
             SortedDictionary<string, double> ngram = new SortedDictionary<string, double>();
             char[] splits = { ' ', '\n', '\r' };
-            var precont = Resource.Replace("\r\n", "\n").Split('\n', '\r');
-            var preb = precont[0].Split(splits);
+            var Lines = Resource.Replace("\r\n", "\n").Split('\n', '\r');
+            var Probabilities = Lines[0].Split(splits);
             int i = 0;
-            for (int babo = 1; babo < precont.Length; babo++)
+            for (int LineIndex = 1; LineIndex < Lines.Length; LineIndex++)
             {
-                ngram.Add(precont[babo], double.Parse(preb[i++]));
+                ngram.Add(Lines[LineIndex], double.Parse(Probabilities[i++]));
             }
             return ngram;
         }
@@ -49,11 +49,11 @@ namespace ClusteringGrid.Service.Tools
             string line;
             while ((line = sr.ReadLine()) != null)
             {
-                var lines = line.Split('|');
-                for (int i = 1; i < lines.Length; i++)
+                var Fields = line.Split('|');
+                for (int i = 1; i < Fields.Length; i++)
                 {
-                    if (tab.ContainsKey(lines[i])) System.Console.Write(lines[i]);
-                    tab.Add(lines[i], lines[0]);
+                    if (tab.ContainsKey(Fields[i])) System.Console.Write(Fields[i]);
+                    tab.Add(Fields[i], Fields[0]);
                 }
             }
             return tab;
@@ -68,11 +68,11 @@ namespace ClusteringGrid.Service.Tools
             StringReader sr = new StringReader(Resource);
             string line;
             var tab = new SortedDictionary<string, string[]>();
-            string[] lines = new string[0];
+            string[] Fields = new string[0];
             while ((line = sr.ReadLine()) != null)
             {
-                lines = line.Split('|');
-                tab.Add(lines[0], lines.ToList().GetRange(1, lines.Length - 1).ToArray());
+                Fields = line.Split('|');
+                tab.Add(Fields[0], Fields.ToList().GetRange(1, Fields.Length - 1).ToArray());
             }
             return tab;
         }
@@ -89,25 +89,25 @@ namespace ClusteringGrid.Service.Tools
         /// </summary>
         internal double[,] TokenizeMatrix(string Resource)
         {
-            int hh, hhhh = -1;
+            int Column, Row = -1;
             StringReader sr = new StringReader(Resource);
             string line = sr.ReadLine();
-            int cln = line.Split(' ').Length;
-            double[,] Matrix = new double[Resource.Count(c => c == '\n') + 1, cln];
+            int Columns = line.Split(' ').Length;
+            double[,] Matrix = new double[Resource.Count(c => c == '\n') + 1, Columns];
 
-            hhhh++;
-            hh = 0;
-            foreach (string squ in line.Split(' '))
+            Row++;
+            Column = 0;
+            foreach (string Value in line.Split(' '))
             {
-                Matrix[hhhh, hh++] = double.Parse(squ);
+                Matrix[Row, Column++] = double.Parse(Value);
             }
             while ((line = sr.ReadLine()) != null)
             {
-                hhhh++;
-                hh = 0;
-                foreach (string squ in line.Split(' '))
+                Row++;
+                Column = 0;
+                foreach (string Value in line.Split(' '))
                 {
-                    Matrix[hhhh, hh++] = double.Parse(squ);
+                    Matrix[Row, Column++] = double.Parse(Value);
                 }
             }
             return Matrix;
