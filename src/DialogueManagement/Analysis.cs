@@ -64,32 +64,32 @@ namespace ClusteringGrid.Service.DialogueManagement
             List<Dictionary<string, string>> ConceptsOrdered = new List<Dictionary<string, string>>();
             
             // elementi della bag of word che iniziano una lista di concetti (seguiti poi dai quelli semantici)
-            Dictionary<string, string> pristine;
+            Dictionary<string, string> Group;
             if (this.Aims.Contains(item))
-                pristine = new Dictionary<string, string> { { Concepts[0][i], Concepts[1][i++] } };
+                Group = new Dictionary<string, string> { { Concepts[0][i], Concepts[1][i++] } };
             else
-                pristine = new Dictionary<string, string> { { "ambiguos", "" } };
+                Group = new Dictionary<string, string> { { "ambiguos", "" } };
 
             // Each word is a dictionary key: a concept type that repeats inside one group keeps
             // its last word.
-            Console.WriteLine("aim key:" + string.Join("; ", pristine.Keys) + "\n aim val: " + string.Join("; ", pristine.Values));
+            Console.WriteLine("aim key:" + string.Join("; ", Group.Keys) + "\n aim val: " + string.Join("; ", Group.Values));
             // ordinamento dei concetti estrapolati dalle parole dell'utterance (semantico)
             while (i < Concepts[1].Count) // nell'indice 1 di questa lista ho la bag of word dell'utterance
             {
                 if (this.Aims.Contains(Concepts[0][i])) // se la parola è in uno degli index della libreria come action/comando interamente corretta
                 {
                     // memorizzo i concetti del comando analizzato prima
-                    ConceptsOrdered.Add(pristine);
+                    ConceptsOrdered.Add(Group);
                     
                     // cambio comando di riferimento e memorizzo la parola considerata in-azione
-                    pristine = new Dictionary<string, string> { { Concepts[0][i], Concepts[1][i++] } };
+                    Group = new Dictionary<string, string> { { Concepts[0][i], Concepts[1][i++] } };
                 }
                 else // se la parola non è un comando o azione allora la aggiungo ai concetti rilevati
-                    pristine[Concepts[0][i]] = Concepts[1][i++];
+                    Group[Concepts[0][i]] = Concepts[1][i++];
             }
             // The last open group is added here because the loop only stores a group when the next
             // command appears.
-            ConceptsOrdered.Add(pristine); // riempio i concetti dopo aver analizzato tutte le parole
+            ConceptsOrdered.Add(Group); // riempio i concetti dopo aver analizzato tutte le parole
 
             this.DecisionProcess.Semantic(ConceptsOrdered, Weight);
         }
@@ -150,20 +150,20 @@ namespace ClusteringGrid.Service.DialogueManagement
                     }
 
                     // prelevo la parola nella posizione trovata e la elimino dalla lista dei termini trovati nell'utterance
-                    List<string> Towards = Prefixed.Where(k => loc == Utterance.IndexOf(k, Start)).ToList();
+                    List<string> Candidates = Prefixed.Where(k => loc == Utterance.IndexOf(k, Start)).ToList();
                     // Keywords starting at the same position are alternatives, so each branch
                     // continues without any of them.
-                    Prefixed.RemoveAll((_k) => Towards.Contains(_k));
+                    Prefixed.RemoveAll((_k) => Candidates.Contains(_k));
                     
                     // Every candidate at the earliest position starts its own branch, so one
                     // utterance can give several parses.
-                    foreach (string k in Towards)
+                    foreach (string k in Candidates)
                     {
                         // inizializzo una nuova linsta di azioni e una di switch attuale
                         var Carry = new List<string>[2]; // Carry[0] -> action;; Carry[1] -> noun/substantive
                         // Each branch gets copies so that sibling branches do not share lists.
-                        Carry[0] = Concepts[0].Select(c => c).ToList(); // copio gli elementi degli indici 0 della lista Concepts
-                        Carry[1] = Concepts[1].Select(w => w).ToList(); // idem dell'indice 1
+                        Carry[0] = Concepts[0].ToList(); // copio gli elementi degli indici 0 della lista Concepts
+                        Carry[1] = Concepts[1].ToList(); // idem dell'indice 1
 
                         // aggiungo l'azione alla nuova lista
                         Carry[0].Add(this.Lang.Annotations[k]);
