@@ -63,7 +63,7 @@ namespace ClusteringGrid.Service.Clustering
             this.Lang.SaveTypes(string.Join("\n", this.Types.Select(t => string.Join(" ", t))));
             this.Lang.SaveJoiningTable(string.Join("\n", this.JoiningTable));
 
-            Console.WriteLine("\nthis.Utterances.Count:\n" + string.Join(", ", new List<int> { this.TrainingText.Count }));
+            Console.WriteLine("\nthis.Utterances.Count:\n" + this.TrainingText.Count);
         }
 
         /// <summary>
@@ -99,11 +99,8 @@ namespace ClusteringGrid.Service.Clustering
 
             // On a tie the lowest type index wins.
             var maxi = Resultant.ToList().IndexOf(Resultant.Max()); // result indexing with max similarity
-            // Indexes the similarity result with a type index, not a sentence index.
-            var sim = Similar[maxi];
-            var TypeSomeone = this.Types[maxi]; // memorizzo il tipo che probabilmente è quello relativo alla intentions
 
-            Console.WriteLine("\n Classes:\n"+string.Join("\n", Resultant.Select(c => c)));
+            Console.WriteLine("\n Classes:\n"+string.Join("\n", Resultant));
         }
 
         public void ClusteringTest()
