@@ -67,7 +67,7 @@ namespace ClusteringGrid.Service.Clustering
                     // containing the term), rounded to 4 places. A term seen twice in a 4-word
                     // element and in 1 of 3 elements gives 0.5 * ln 3 = 0.5493. A term present in
                     // every element gets ln 1 = 0.
-                    Matrix[i, c] = Terms[Concept][c] == 0 ? 0 : Math.Round(Terms[Concept][c] * Math.Log(((double)ElementWords.Length) / ((double)DF)), 4);
+                    Matrix[i, c] = Terms[Concept][c] == 0 ? 0 : Math.Round(Terms[Concept][c] * Math.Log((double)ElementWords.Length / DF), 4);
                 }
             }
             Lang.SaveConcepts(string.Join(" ", Terms.Keys));
@@ -179,10 +179,10 @@ namespace ClusteringGrid.Service.Clustering
             {
                 var Words = Docs[d].Split(' ');
                 DocsWords[d] = Words.Length;
-                foreach (string doc in Words)
+                foreach (string Word in Words)
                 {
-                    if (!Terms.ContainsKey(doc)) Terms.Add(doc, new double[Docs.Count]);
-                    Terms[doc][d]++;
+                    if (!Terms.ContainsKey(Word)) Terms.Add(Word, new double[Docs.Count]);
+                    Terms[Word][d]++;
                 }
             }
 
@@ -194,7 +194,7 @@ namespace ClusteringGrid.Service.Clustering
                 {
                     Terms[t][d] /= DocsWords[d];
 
-                    Terms[t][d] = Terms[t][d] == 0 ? 0 : Terms[t][d] * Math.Log(((double)DocsWords.Length) / ((double)DF));
+                    Terms[t][d] = Terms[t][d] == 0 ? 0 : Terms[t][d] * Math.Log((double)DocsWords.Length / DF);
                 }
             }
 
@@ -207,13 +207,13 @@ namespace ClusteringGrid.Service.Clustering
 
             var QueryWeighting = new Dictionary<string, double>();
             // Weighting the Query as a vector of Term frequency
-            foreach (string query in Query.Split(' '))
+            foreach (string Word in Query.Split(' '))
             {
                 // Unknown query words are added to the caller's Weighting with all-zero weights,
                 // so the lookups below never miss. This also makes Weighting longer.
-                if (!Weighting.ContainsKey(query)) Weighting.Add(query, new double[Weighting.Values.First().Length]);
-                if (!QueryWeighting.ContainsKey(query)) QueryWeighting.Add(query, 0);
-                QueryWeighting[query]++;
+                if (!Weighting.ContainsKey(Word)) Weighting.Add(Word, new double[Weighting.Values.First().Length]);
+                if (!QueryWeighting.ContainsKey(Word)) QueryWeighting.Add(Word, 0);
+                QueryWeighting[Word]++;
             }
 
             var W = new double[QueryWeighting.Count][];
