@@ -10,7 +10,7 @@ namespace ClusteringGrid.Service
         private int GridSize;
         private int FrameSize;
         private int Score;
-        private int NextToken;        //specifies the upcoming token by its imager number
+        private int NextToken;        //specifies the upcoming token by its image number
         private Random Randomizer;
        
         /// <summary>
@@ -33,7 +33,7 @@ namespace ClusteringGrid.Service
                     // Comparing opposite corners first skips the full scan for most frames.
                     if (Grid[i][j][1] == Grid[i + FrameLength][j + FrameLength][1])
                     {
-                        if (Same_Imager(i, j))
+                        if (Same_Image(i, j))
                         {
                             Score += GridSize;
                             Grouping++;
@@ -144,7 +144,7 @@ namespace ClusteringGrid.Service
             return Score += 81 / Time;
         }
 
-        private bool Same_Imager(int i, int j)
+        private bool Same_Image(int i, int j)
         {
             for (int k = i; k < i + FrameSize; k++)
             {
