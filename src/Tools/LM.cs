@@ -48,7 +48,6 @@ namespace ClusteringGrid.Service.Tools
         SortedDictionary<string, double> Probabilities(Dictionary<string, double>[] CountOfSequences)
         {
             //P(Wi/History)=Occurrence of the sequence/Occurrence of the history
-            var TheHistories = CountOfSequences[1].Values.ToArray();
             string History;
             var Probabilities = new SortedDictionary<string, double>();
             foreach (string Sequence in CountOfSequences[0].Keys)
@@ -70,7 +69,7 @@ namespace ClusteringGrid.Service.Tools
         {
             var TheWords = new SortedDictionary<string, double>();
             var Probabilities = new SortedDictionary<string, double>();
-            var CountOfTheWords = (double)WordsGroup.Sum(Words => Words.Count);
+            var CountOfTheWords = WordsGroup.Sum(Words => Words.Count);
             foreach (List<string> Words in WordsGroup)
                 foreach (string word in Words)
                 {
