@@ -46,15 +46,15 @@ namespace ClusteringGrid.Service.Tools
         /// <summary>
         /// Save methods take either full n-gram tables or a single string value.
         /// </summary>
-        void SaveUniGram(SortedDictionary<string, double> sortedDictionary);
-        void SaveBiGram(SortedDictionary<string, double> sortedDictionary);
-        void SaveTrigram(SortedDictionary<string, double> sortedDictionary);
-        void SaveConcepts(string v);
-        void SaveU(string v);
-        void SaveW(string v);
-        void SaveVT(string v);
-        void SaveTypes(string v);
-        void SaveJoiningTable(string v);
+        void SaveUniGram(SortedDictionary<string, double> UniGram);
+        void SaveBiGram(SortedDictionary<string, double> BiGram);
+        void SaveTrigram(SortedDictionary<string, double> TriGram);
+        void SaveConcepts(string Concepts);
+        void SaveU(string U);
+        void SaveW(string W);
+        void SaveVT(string VT);
+        void SaveTypes(string Types);
+        void SaveJoiningTable(string JoiningTable);
         void SaveDialogue(string utterance);
     }
 }

@@ -7,6 +7,6 @@ namespace ClusteringGrid.Service.Tools.Algorithm
     /// </summary>
     interface IDivideAndConquer
     {
-        int SumCommonElements(List<string> list1, List<string> list2, int v1, int v2);
+        int SumCommonElements(List<string> list1, List<string> list2, int Start, int End);
     }
 }
