@@ -12,7 +12,6 @@ namespace ClusteringGrid.Service.DialogueManagement
     /// </summary>
     class Decision
     {
-        private int v;
         private Edge Link;
         private ILanguage Lang;
 
